@@ -3,9 +3,30 @@ using UnityEngine;
 public class EnemyBullet : MonoBehaviour
 {
     /// <summary>
-    /// Bullet fired by an enemy; Init currently ignores the direction passed.
+    /// Bullet fired by an enemy; Init sets the direction it flies.
     /// </summary>
     public float speed;
     public float lifeTime;
-    public void Init(Vector2 dir){}
+    private Vector2 direction;
+    public void Init(Vector2 dir){ direction = dir; }
+
+    void Start()
+    {
+        Destroy(gameObject, lifeTime);
+    }
+
+    void Update()
+    {
+        transform.position += (Vector3)(direction * speed * Time.deltaTime);
+    }
+
+    void OnTriggerEnter2D(Collider2D other)
+    {
+        PlayerController player = other.GetComponent<PlayerController>();
+        if (player != null)
+        {
+            player.Die();
+            Destroy(gameObject);
+        }
+    }
 }

@@ -3,7 +3,11 @@ using UnityEngine;
 public class EnemyHealth : MonoBehaviour
 {
     /// <summary>
-    /// Die has an empty body, so calling it has no effect yet.
+    /// Tells the LevelManager, which drops the key, and removes the enemy.
     /// </summary>
-    public void Die(){}
+    public void Die()
+    {
+        LevelManager.Instance.EnemyKilled();
+        Destroy(gameObject);
+    }
 }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 public class LevelManager : MonoBehaviour
 {
     /// <summary>
-    /// Single shared instance; nothing shown assigns it, so it stays null until set.
+    /// Single shared instance, set on Awake.
     /// </summary>
     public static LevelManager Instance;
 
@@ -26,10 +26,20 @@ public class LevelManager : MonoBehaviour
     [Header("Deactivate Before Win Screen")]
     public List<GameObject> deactivateOnWin;
 
+    void Awake()
+    {
+        Instance = this;
+    }
+
     /// <summary>
-    /// EnemyKilled, KeyCollected and LevelComplete have empty bodies and do nothing yet.
+    /// EnemyKilled drops the key, KeyCollected raises the gate, LevelComplete shows the win screen.
     /// </summary>
-    public void EnemyKilled(){}
-    public void KeyCollected(){}
-    public void LevelComplete(){}
+    public void EnemyKilled(){ Instantiate(keyPrefab, new Vector3(Random.Range(minX, maxX), spawnY, 0f), Quaternion.identity); }
+    public void KeyCollected(){ Instantiate(gatePrefab, gateSpawnPos, Quaternion.identity); }
+    public void LevelComplete()
+    {
+        foreach (GameObject obj in deactivateOnWin)
+            obj.SetActive(false);
+        winScreen.SetActive(true);
+    }
 }

@@ -3,9 +3,30 @@ using UnityEngine;
 public class PlayerBullet : MonoBehaviour
 {
     /// <summary>
-    /// Bullet fired by the player; Init currently ignores the direction passed.
+    /// Bullet fired by the player; Init sets the direction it flies.
     /// </summary>
     public float speed;
     public float lifeTime;
-    public void Init(Vector2 d){}
+    private Vector2 direction;
+    public void Init(Vector2 d){ direction = d; }
+
+    void Start()
+    {
+        Destroy(gameObject, lifeTime);
+    }
+
+    void Update()
+    {
+        transform.position += (Vector3)(direction * speed * Time.deltaTime);
+    }
+
+    void OnTriggerEnter2D(Collider2D other)
+    {
+        EnemyHealth enemy = other.GetComponent<EnemyHealth>();
+        if (enemy != null)
+        {
+            enemy.Die();
+            Destroy(gameObject);
+        }
+    }
 }

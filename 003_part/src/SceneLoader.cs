@@ -4,10 +4,10 @@ using UnityEngine.SceneManagement;
 public class SceneLoader : MonoBehaviour
 {
     /// <summary>
-    /// All scene methods have empty bodies and load or quit nothing yet.
+    /// Called by the menu buttons.
     /// </summary>
-    public void LoadHome(){}
-    public void LoadGameplay(){}
-    public void RestartGameplay(){}
-    public void QuitGame(){}
+    public void LoadHome(){ SceneManager.LoadScene("Home"); }
+    public void LoadGameplay(){ SceneManager.LoadScene("Gameplay"); }
+    public void RestartGameplay(){ SceneManager.LoadScene("Gameplay"); }
+    public void QuitGame(){ Application.Quit(); }
 }

@@ -5,8 +5,8 @@ public class TutorialUI : MonoBehaviour
     public GameObject tutorialPanel;
 
     /// <summary>
-    /// ShowTutorial and HideTutorial are empty and do not toggle tutorialPanel.
+    /// ShowTutorial and HideTutorial show and hide tutorialPanel.
     /// </summary>
-    public void ShowTutorial(){}
-    public void HideTutorial(){}
+    public void ShowTutorial(){ tutorialPanel.SetActive(true); }
+    public void HideTutorial(){ tutorialPanel.SetActive(false); }
 }
