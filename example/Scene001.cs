@@ -14,10 +14,10 @@ public static class Scene001
 
     public static Func<string> Build()
     {
-        RectTransform background = Game.Ui("Background", 0, 0, 8000, 2400);
+        RectTransform background = Game.Ui("Background", 0, 0, 10000, 2400);
         background.localScale = new Vector3(1.5f, 1, 1);
 
-        player = Game.Ui("Player", -5500, -600, 200, 200).gameObject.AddComponent<UIPlayerController>();
+        player = Game.Ui("Player", -7000, -600, 200, 200).gameObject.AddComponent<UIPlayerController>();
         player.playerImage = player.gameObject.AddComponent<Image>();
         player.normalSprite = player.playerImage.sprite = Game.Blank("normal");
         player.rabbitSprite = Game.Blank("rabbit");
@@ -26,11 +26,11 @@ public static class Scene001
         player.background = background;
 
         // UIWall's own sizes: a cracked wall is 600 x 2000, a plain one 300 x 1200.
-        Wall("RaisedCrackedWall", -4500, 0, 600, 400, true);
+        Wall("RaisedCrackedWall", -6000, 0, 600, 400, true);
         player.walls = new[]
         {
-            Wall("CrackedWall", 3000, 0, 600, 2000, true),
-            Wall("Wall", 4500, -400, 300, 1200, false),
+            Wall("CrackedWall", 4000, 0, 600, 2000, true),
+            Wall("Wall", 5500, -400, 300, 1200, false),
         };
 
         GameObject camera = new GameObject("Main Camera");

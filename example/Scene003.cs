@@ -72,8 +72,8 @@ public static class Scene003
         shoot.shootPoint = Child("ShootPoint", playerObject, 0.6f, 0);
         shoot.shootCooldown = 0.5f;
         PlayerBullet playerBullet = Prefab("PlayerBullet").AddComponent<PlayerBullet>();
-        playerBullet.speed = 10;
-        playerBullet.lifeTime = 1.5f;
+        playerBullet.speed = 12;
+        playerBullet.lifeTime = 2;
         shoot.bulletPrefab = playerBullet.gameObject;
 
         GameObject banditObject = Box("Bandit", 6, 0.5f, 1, 1, EnemyLayer);
@@ -91,8 +91,8 @@ public static class Scene003
         bandit.minReactionTime = 0.2f;
         bandit.maxReactionTime = 0.5f;
         EnemyBullet enemyBullet = Prefab("EnemyBullet").AddComponent<EnemyBullet>();
-        enemyBullet.speed = 6;
-        enemyBullet.lifeTime = 2;
+        enemyBullet.speed = 4;
+        enemyBullet.lifeTime = 3;
         bandit.bulletPrefab = enemyBullet.gameObject;
 
         winScreen = new GameObject("WinScreen");

@@ -1,5 +1,4 @@
 extern alias part002;
-using UnityEngine;
 using Xunit;
 using MaskType = part002::UIPlayerController.MaskType;
 
@@ -105,7 +104,6 @@ public class Part002Tests
         Play.Frames(150, "D");
         // The view is 1920 wide, so its centre stays within 2000 - 960 of the middle.
         Assert.Equal(1040f, Scene002.cam.position.x, 0.5f);
-        Assert.Equal(new Vector3(1040f, 0f, -10f).z, Scene002.cam.position.z);
-        Assert.Equal(0f, Scene002.cam.position.y);
+        Assert.Equal((0f, -10f), (Scene002.cam.position.y, Scene002.cam.position.z));
     }
 }

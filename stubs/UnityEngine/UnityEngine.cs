@@ -153,7 +153,7 @@ namespace UnityEngine
         internal override bool Gone => gameObject.Gone;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public bool CompareTag(string tag) => gameObject.CompareTag(tag);
-        internal virtual Component Clone() => (Component)MemberwiseClone();
+        internal Component Clone() => (Component)MemberwiseClone();
     }
 
     public class Behaviour : Component { public bool enabled = true; }
@@ -167,7 +167,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool started;
-        internal List<(IEnumerator routine, float resumeAt)> routines = new List<(IEnumerator, float)>();
+        internal readonly List<(IEnumerator routine, float resumeAt)> routines = new List<(IEnumerator, float)>();
 
         // Runs the coroutine to its first yield now, as Unity does; a plain yield waits a frame.
         public void StartCoroutine(IEnumerator routine)
@@ -177,14 +177,6 @@ namespace UnityEngine
         }
 
         public void StopAllCoroutines() => routines.Clear();
-
-        internal override Component Clone()
-        {
-            MonoBehaviour copy = (MonoBehaviour)base.Clone();
-            copy.started = false;
-            copy.routines = new List<(IEnumerator, float)>();
-            return copy;
-        }
     }
 
     public class Transform : Component
