@@ -9,7 +9,7 @@ public class Part001Tests
     static float Y => Player.transform.position.y;
     static float Tilt => Player.transform.localEulerAngles.z;
 
-    public Part001Tests() => Game.Open("001");
+    public Part001Tests() => Play.Open("001");
 
     [Fact]
     public void RunsRightAtTheMaskSpeedAndStaysInsideTheScaledBackground()

@@ -8,7 +8,7 @@ public class Part002Tests
     static float X => Player.transform.position.x;
     static float Y => Player.transform.position.y;
 
-    public Part002Tests() => Game.Open("002");
+    public Part002Tests() => Play.Open("002");
 
     [Fact]
     public void WalksAtTheMaskSpeedLeftWinsAndStaysOnTheBackground()

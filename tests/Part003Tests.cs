@@ -10,7 +10,7 @@ public class Part003Tests
     static float Y => Player.transform.position.y;
     static string SceneName => SceneManager.GetActiveScene().name;
 
-    public Part003Tests() => Game.Open("Gameplay");
+    public Part003Tests() => Play.Open("Gameplay");
 
     // Walks up to the low wall and jumps onto the far side of it, out of the bandit's sight.
     static void CrossTheWall()
@@ -195,7 +195,7 @@ public class Part003Tests
         Assert.True(Scene003.bandit == null);
         Assert.False(first == null);
 
-        Game.Open("Gameplay");
+        Play.Open("Gameplay");
         Scene003.bandit.visionRange = 0f;
         first = Player;
         CrossTheWall();
@@ -207,7 +207,7 @@ public class Part003Tests
     [Fact]
     public void MenusLoadTheScenesAndQuitEndsTheProgram()
     {
-        Game.Open("003");
+        Play.Open("003");
         Assert.Equal("Home", SceneName);
         Game.Frame("Play");
         Assert.Equal("Gameplay", SceneName);
@@ -225,7 +225,7 @@ public class Part003Tests
     [Fact]
     public void TutorialPanelOpensAndCloses()
     {
-        Game.Open("003");
+        Play.Open("003");
         Game.Frame("Tutorial");
         Assert.True(Scene003.tutorialPanel.activeSelf);
         Game.Frame("CloseTutorial");

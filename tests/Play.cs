@@ -7,6 +7,13 @@ using Xunit;
 // Steps the open scene through the start program, as lines typed on its input would.
 static class Play
 {
+    // Opens the scene with no key held over from an earlier test.
+    public static void Open(string scene)
+    {
+        UnityEngine.Engine.Step(new string[0]);
+        Game.Open(scene);
+    }
+
     public static void Frames(int count, string line = "")
     {
         for (int i = 0; i < count; i++)
