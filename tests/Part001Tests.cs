@@ -109,6 +109,8 @@ public class Part001Tests
         Assert.Equal(MaskType.Bird, Player.currentMask);
         Play.Frames(60);
         Assert.Equal(5350f - 100f - 1f, X);
+        Play.Frames(1, "Normal");
+        Assert.Equal(MaskType.Normal, Player.currentMask);
     }
 
     [Fact]

@@ -1,9 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Only the left face is tested, so a player already past the wall is still treated as overlapping
-/// it: a plain wall snaps it back, a cracked one keeps setting Bird.
-/// </summary>
 public class UIWall : MonoBehaviour
 {
     public bool isCracked;
@@ -23,10 +19,12 @@ public class UIWall : MonoBehaviour
         float halfPlayer = playerRect.rect.width / 2f;
 
         float wallLeft = wallPos.x - halfWall;
+        float wallRight = wallPos.x + halfWall;
 
         float playerRight = playerRect.position.x + halfPlayer;
+        float playerLeft = playerRect.position.x - halfPlayer;
 
-        if (playerRight > wallLeft)
+        if (playerRight > wallLeft && playerLeft < wallRight)
         {
             // Normal wall BLOCKS
             if (!isCracked)
