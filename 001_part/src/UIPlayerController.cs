@@ -216,23 +216,14 @@ public partial class UIPlayerController : MonoBehaviour
 
                 if (hit.collider != null)
                 {
-                    // measure distance to wall to know when player is under it
-                    float distToWall = hit.distance;
-
                     // convert half player width to world units
                     Vector2 playerHalfWorld = new Vector2(
                         rect.rect.width * rect.localScale.x,
                         rect.rect.height * rect.localScale.y
                     ) * 0.5f;
 
-                    // convert player position to world point
-                    Vector3 worldCenter = new Vector3(rect.position.x, rect.position.y, rect.position.z);
-
                     // world top y = center.y + half height
-                    float worldTopY = worldCenter.y + playerHalfWorld.y;
-
-                    // world bottom y
-                    float worldBottomY = worldCenter.y - playerHalfWorld.y;
+                    float worldTopY = rect.position.y + playerHalfWorld.y;
 
                     // wall bottom (world-space)
                     float wallWorldBottomY = hit.collider.transform.position.y - (hit.collider.bounds.size.y * 0.5f);
