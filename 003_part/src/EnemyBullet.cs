@@ -1,10 +1,10 @@
 using UnityEngine;
 
+/// <summary>
+/// Bullet fired by an enemy; Init sets the direction it flies.
+/// </summary>
 public class EnemyBullet : MonoBehaviour
 {
-    /// <summary>
-    /// Bullet fired by an enemy; Init sets the direction it flies.
-    /// </summary>
     public float speed;
     public float lifeTime;
     private Vector2 direction;

@@ -1,14 +1,14 @@
 using UnityEngine;
 
+/// <summary>
+/// Bullet fired by the player; Init sets the direction it flies.
+/// </summary>
 public class PlayerBullet : MonoBehaviour
 {
-    /// <summary>
-    /// Bullet fired by the player; Init sets the direction it flies.
-    /// </summary>
     public float speed;
     public float lifeTime;
     private Vector2 direction;
-    public void Init(Vector2 d){ direction = d; }
+    public void Init(Vector2 dir){ direction = dir; }
 
     void Start()
     {
