@@ -161,7 +161,8 @@ public class Part003Tests
             if (again == 0 && Scene003.Count<EnemyBullet>() == 2) again = frame;
         }
         Assert.InRange(shot - seen, 12, 31);
-        Assert.Equal(60, again - shot);
+        // The cooldown's second, give or take a frame from the float rounding of Time.time.
+        Assert.InRange(again - shot, 60, 61);
         Assert.True(first == null);
         Assert.Equal(("Gameplay", -8f), (SceneName, X));
     }
